@@ -1,0 +1,10 @@
+/// <summary>
+/// Values are numbered from 0 in order, so reordering changes any stored numbers.
+/// </summary>
+[System.Serializable]
+public enum CameraViews
+{
+    Normal,
+    TopView,
+    FrontView,
+}
