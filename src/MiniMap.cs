@@ -376,6 +376,24 @@ public virtual bool showOxyginCylinderDialog() {
 		return false;
 	}
 
+	/*
+	 * on the first pass after a pick-up shows the oxygen cylinders, whose tag refills the oxygen
+	 * when the ambulance touches one, then marks each of them on the map on every pass
+	 */
+public virtual void showOxyginCylinderOnMap() {
+		if(!Is_Cylinders_Showing){
+			foreach(GameObject oxygen_cylinder in mCylinder)
+				oxygen_cylinder.SetActive(true);
+			incident_cylinder = mCylinder[0].tag;
+			Is_Cylinders_Showing = true;
+		}
+		foreach(GameObject oxygen_cylinder in mCylinder){
+			float cylPosX = GetMapPos(oxygen_cylinder.transform.position.x,mapWidth,sceneWidth);
+			float cylPosY = GetMapPos(oxygen_cylinder.transform.position.z,mapHeight,sceneHeight);
+			GUI.Box(new Rect(cylPosX - iconHalfSize,((cylPosY*-1) - iconHalfSize) + mapHeight,iconSize,iconSize),string.Empty,cylinderIcon);
+		}
+	}
+
 public virtual float GetMapPos(System.Object pos, System.Object mapSize, System.Object sceneSize) {
 		
 		// This maps a scene coordinate to map pixels. For example, 250 × 200 / 500 = 100. The

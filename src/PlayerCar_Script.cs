@@ -263,6 +263,7 @@ public class PlayerCar_Script : MonoBehaviour
     {
         if (!IS_Level_Completed)
             turnLightOnOff();
+        AIVehicles();
         // Drag grows with speed, e.g. 25 units/s gives drag 0.5, which gives a soft top speed
         // without a hard limit.
         rigidbody.drag = rigidbody.velocity.magnitude / 50;
@@ -700,11 +701,11 @@ public class PlayerCar_Script : MonoBehaviour
         float gripValue = 100f;
         if (price == 0)
             gripValue = gripValue + 0;
-        if (price == 1)
+        else if (price == 1)
             gripValue = gripValue + grip_change_factor;
-        if (price == 2)
+        else if (price == 2)
             gripValue = gripValue + 2 * grip_change_factor;
-        if (price == 3)
+        else if (price == 3)
             gripValue = gripValue + 3 * grip_change_factor;
         else
             gripValue = gripValue + 5 * grip_change_factor;
@@ -715,24 +716,24 @@ public class PlayerCar_Script : MonoBehaviour
     /// The purchase count raises the base of 0.6 in steps of speed_change_factor; the result
     /// multiplies motor torque in tilt mode.
     /// </summary>
-    public virtual int getSpeedValue()
+    public virtual float getSpeedValue()
     {
         int price = PlayerPrefs.GetInt("Purchase_Ferarri_Speed_Count", 0);
         print("speed count : " + price);
         float speedValue = 0.6f;
         if (price == 0)
             speedValue = speedValue + 0;
-        if (price == 1)
+        else if (price == 1)
             speedValue = speedValue + speed_change_factor;
-        if (price == 2)
+        else if (price == 2)
             speedValue = speedValue + 2 * speed_change_factor;
-        if (price == 3)
+        else if (price == 3)
             speedValue = speedValue + 3 * speed_change_factor;
-        if (price == 4)
+        else if (price == 4)
             speedValue = speedValue + 4 * speed_change_factor;
         else
             speedValue = speedValue + 5 * speed_change_factor;
-        return (int)speedValue;
+        return speedValue;
     }
 
     /// <summary>
@@ -741,17 +742,17 @@ public class PlayerCar_Script : MonoBehaviour
     /// </summary>
     public virtual int getAccelerationValue()
     {
-        int price = PlayerPrefs.GetInt("Purchase_Ferarri_Acceleration_Count", 0);
+        int price = PlayerPrefs.GetInt("Purchase_Ferrari_Acceleration_Count", 0);
         float accelValue = 200f;
         if (price == 0)
             accelValue = accelValue + 0;
-        if (price == 1)
+        else if (price == 1)
             accelValue = accelValue + acceleration_change_factor;
-        if (price == 2)
+        else if (price == 2)
             accelValue = accelValue + 2 * acceleration_change_factor;
-        if (price == 3)
+        else if (price == 3)
             accelValue = accelValue + 3 * acceleration_change_factor;
-        if (price == 4)
+        else if (price == 4)
             accelValue = accelValue + 4 * acceleration_change_factor;
         else
             accelValue = accelValue + 5 * acceleration_change_factor;
@@ -768,11 +769,11 @@ public class PlayerCar_Script : MonoBehaviour
         float brakeValue = 40f;
         if (price == 0)
             brakeValue = brakeValue + 0;
-        if (price == 1)
+        else if (price == 1)
             brakeValue = brakeValue + 1 * brake_change_factor;
-        if (price == 2)
+        else if (price == 2)
             brakeValue = brakeValue + 2 * brake_change_factor;
-        if (price == 3)
+        else if (price == 3)
             brakeValue = brakeValue + 3 * brake_change_factor;
         else
             brakeValue = brakeValue + 5 * brake_change_factor;

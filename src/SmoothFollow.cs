@@ -255,9 +255,9 @@ public class TouchTracker
             brakevalue += 4 * brake_change_factor;
         if (count == 5)
             brakevalue += 5 * brake_change_factor;
-        return 0;
+        return (int)brakevalue;
     }
-    public virtual int getSpeedValue()
+    public virtual float getSpeedValue()
     {
 
         int count = UnityEngine.PlayerPrefs.GetInt("Purchase_Ferarri_Speed_Count", 0);
@@ -278,8 +278,7 @@ public class TouchTracker
             speedValue += 5 * speed_change_factor;
 
 
-        // The cast drops the fraction: count 4 gives 1 + 4 * 0.2 = 1.8, returned as 1.
-        return (int)speedValue;
+        return speedValue;
     }
 }
 
