@@ -203,16 +203,18 @@ namespace UnityEngine
                     b.started = true;
                     Call(b, "Start");
                 }
-            foreach (string method in new[] { "Update", "LateUpdate", "OnGUI" })
+            // A tap gets its own OnGUI pass before the one that draws, so the drawing shows its effect.
+            foreach (string method in GUI.click == null ? new[] { "Update", "LateUpdate", "OnGUI" } : new[] { "Update", "LateUpdate", "OnGUI", "OnGUI" })
             {
                 if (method == "OnGUI")
                     GUI.BeginFrame();
                 foreach (MonoBehaviour b in Behaviours())
                     if (b.enabled && b.gameObject.activeSelf && b.started)
                         Call(b, method);
+                if (method == "OnGUI")
+                    GUI.click = null;
             }
             Input.key = null;
-            GUI.click = null;
             if (pending >= 0)
             {
                 int level = pending;
