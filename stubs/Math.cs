@@ -10,7 +10,6 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero { get { return new Vector2(); } }
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
         public override string ToString() { return "(" + x.ToString("0.##") + ", " + y.ToString("0.##") + ")"; }
@@ -122,7 +121,7 @@ namespace UnityEngine
         static float Degrees(float radians)
         {
             float d = (float)(radians * 180 / Math.PI) % 360;
-            return d < 0 ? d + 360 : d;
+            return d < 0 ? d + 360 : d == 0 ? 0 : d;
         }
     }
 

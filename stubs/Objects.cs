@@ -76,7 +76,7 @@ namespace UnityEngine
             var c = new T { gameObject = this };
             components.Add(c);
             foreach (var f in typeof(T).GetFields())
-                if (!f.IsStatic && !f.IsNotSerialized && f.GetValue(c) == null)
+                if (!f.IsStatic && !f.IsDefined(typeof(NonSerializedAttribute), false) && f.GetValue(c) == null)
                 {
                     if (f.FieldType == typeof(GUIStyle))
                         f.SetValue(c, new GUIStyle());
