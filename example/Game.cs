@@ -13,7 +13,7 @@ using UnityEngine;
 /// </summary>
 public class Game
 {
-    const string Usage = "usage: click X Y | key escape | touch F X Y | release F | tilt X Y Z | wait S | goto NAME | goto X Z | collide NAME | screen | inspect NAME | prefs";
+    const string Usage = "usage: click X Y | key escape | touch F X Y | release F | tilt X Y Z | wait S | goto NAME | goto X Z | move NAME X Z [HEADING] | spin RPM | collide NAME | screen | inspect NAME | prefs";
     static Dictionary<FieldInfo, object> firstStatics;
     readonly TextWriter output;
 
@@ -85,6 +85,18 @@ public class Game
                     // In place of the physics engine, which would drive the ambulance there.
                     Transform car = Named("Ambulance3").transform;
                     car.position = w.Length == 3 ? new Vector3(Number(w[1]), car.position.y, Number(w[2])) : Named(rest).transform.position;
+                    break;
+                case "move":
+                    // In place of the physics engine or navigation mesh, which would move it there.
+                    Transform moved = Named(w[1]).transform;
+                    moved.position = new Vector3(Number(w[2]), moved.position.y, Number(w[3]));
+                    if (w.Length > 4)
+                        moved.rotation = Quaternion.Euler(0, Number(w[4]), 0);
+                    break;
+                case "spin":
+                    // In place of the physics engine, which would turn the wheels.
+                    foreach (WheelCollider wheel in Named("Ambulance3").GetComponentsInChildren<WheelCollider>())
+                        wheel.rpm = Number(w[1]);
                     break;
                 case "collide":
                     GameObject other = Named(rest);

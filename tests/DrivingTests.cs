@@ -114,8 +114,7 @@ public class DrivingTests
     {
         using (var play = new Play().Drive())
         {
-            Play.FrontLeft.rpm = Play.Get<WheelCollider>("FR_WC").rpm = 1000;
-            play.Do("wait 0.02");
+            play.Do("spin 1000");
             Assert.Equal(2, Play.Get<AudioSource>("Ambulance3").pitch);
             play.Do("wait 0.02");
             Assert.Equal(1, Play.Get<PlayerCar_Script>("Ambulance3").CurrentGear);
@@ -128,8 +127,7 @@ public class DrivingTests
     {
         using (var play = new Play().Drive())
         {
-            GameObject.Find("Ambulance3").transform.rotation = Quaternion.Euler(0, 90, 0);
-            play.Do("wait 0.02");
+            play.Do("move Ambulance3 250 250 90");
             Assert.Equal(90, Play.Drawn("player_icon").angle, 1);
             int shown = 0;
             for (int frame = 0; frame < 61; frame++)
@@ -317,8 +315,7 @@ public class DrivingTests
             play.Do("wait 3").PickUp();
             Vector3 gate = GameObject.Find("HOSPITAL_gate").transform.position;
             Assert.Equal(gate, agent.destination);
-            agent.transform.position = gate;
-            play.Do("wait 0.04");
+            play.Goto(gate.x, gate.z, "AI_Ambulance").Do("wait 0.02");
             Assert.Equal(new Vector3(30, 0, 30), agent.destination);
         }
     }
@@ -331,8 +328,7 @@ public class DrivingTests
             Transform mesh = GameObject.Find("FL_Wheel").transform;
             Assert.Equal(Play.FrontLeft.steerAngle, mesh.eulerAngles.y, 2);
             Assert.True(Vector3.Distance(Play.FrontLeft.transform.position - Vector3.up * 0.1f, mesh.position) < 0.001f);
-            Play.FrontLeft.rpm = 100;
-            play.Do("wait 0.02");
+            play.Do("spin 100");
             Vector3 before = mesh.up;
             play.Do("wait 0.02");
             Assert.Equal(2 * Math.Sin(100 * 6 * 0.02 / 2 * Math.PI / 180), Vector3.Distance(before, mesh.up), 3);

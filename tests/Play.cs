@@ -40,7 +40,8 @@ public sealed class Play : IDisposable
     /// <summary>Drives to the patient and closes the oxygen dialog.</summary>
     public Play PickUp() { return Do("goto patient", "click 640 540"); }
 
-    public Play Goto(float x, float z) { return Do(FormattableString.Invariant($"goto {x} {z}")); }
+    /// <summary>The ambulance, or the named object, to that point.</summary>
+    public Play Goto(float x, float z, string name = null) { return Do(FormattableString.Invariant($"{(name == null ? "goto" : "move " + name)} {x} {z}")); }
     public Play Wait(float seconds) { return Do(FormattableString.Invariant($"wait {seconds}")); }
 
     public static Drawing Drawn(string texture) { return GUI.drawn.FirstOrDefault(d => d.texture == texture); }

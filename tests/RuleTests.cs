@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -57,8 +58,7 @@ public class RuleTests
             var gears = new List<int>();
             foreach (float rpm in new[] { 1000f, 1200f, 400f, 0f })
             {
-                Play.FrontLeft.rpm = Play.Get<WheelCollider>("FR_WC").rpm = rpm;
-                play.Do("wait 0.02");
+                play.Do(FormattableString.Invariant($"spin {rpm}"));
                 gears.Add(car.CurrentGear);
             }
             Assert.Equal(new[] { 1, 2, 1, 1 }, gears);
