@@ -17,7 +17,7 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             var component = original as Component;
-            GameObject copy = Copy(component != null ? component.gameObject : (GameObject)original);
+            GameObject copy = Copy(component != null ? component.gameObject : (GameObject)original, null);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             foreach (MonoBehaviour b in copy.GetComponentsInChildren<MonoBehaviour>())
@@ -25,9 +25,10 @@ namespace UnityEngine
             return component != null ? copy.GetComponent(component.GetType()) : copy;
         }
 
-        static GameObject Copy(GameObject original)
+        static GameObject Copy(GameObject original, Transform parent)
         {
             var copy = new GameObject(original.name) { tag = original.tag, activeSelf = original.activeSelf };
+            copy.transform.parent = parent;
             copy.transform.localPosition = original.transform.localPosition;
             copy.transform.localRotation = original.transform.localRotation;
             foreach (Component c in original.components)
@@ -40,7 +41,7 @@ namespace UnityEngine
                     copy.components.Add(clone);
                 }
             foreach (Transform child in original.transform.children)
-                Copy(child.gameObject).transform.parent = copy.transform;
+                Copy(child.gameObject, copy.transform);
             return copy;
         }
 
