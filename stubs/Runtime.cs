@@ -203,12 +203,15 @@ namespace UnityEngine
                     b.started = true;
                     Call(b, "Start");
                 }
-            // A tap gets its own OnGUI pass before the one that draws, so the drawing shows its effect.
+            // The behaviours after Start has run; one that is switched off later in the frame is
+            // skipped when its turn comes. A tap gets its own OnGUI pass before the one that draws,
+            // so the drawing shows its effect.
+            List<MonoBehaviour> behaviours = Behaviours();
             foreach (string method in GUI.click == null ? new[] { "Update", "LateUpdate", "OnGUI" } : new[] { "Update", "LateUpdate", "OnGUI", "OnGUI" })
             {
                 if (method == "OnGUI")
                     GUI.BeginFrame();
-                foreach (MonoBehaviour b in Behaviours())
+                foreach (MonoBehaviour b in behaviours)
                     if (b.enabled && b.gameObject.activeSelf && b.started)
                         Call(b, method);
                 if (method == "OnGUI")
