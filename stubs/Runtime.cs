@@ -125,7 +125,10 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value)
         {
-            All()[key] = value;
+            int old;
+            if (All().TryGetValue(key, out old) && old == value)
+                return;
+            values[key] = value;
             File.WriteAllLines(path, values.Select(p => p.Key + "=" + p.Value));
         }
     }
