@@ -52,7 +52,7 @@ public class AI_Translation : MonoBehaviour
            {
                transform.position = new Vector3(transform.position.x - 0.15f, transform.position.y, transform.position.z);
            }
-           else if (transform.position.x - mPlayer.position.x < 8)
+           else if (move == "Right" && transform.position.x - mPlayer.position.x < 8)
            {
                transform.position = new Vector3(transform.position.x + 0.15f, transform.position.y, transform.position.z);
            }

@@ -196,9 +196,7 @@ public class AmbulanceSelection  : MonoBehaviour {
 		NoStyle.normal.background = (Texture2D)Resources.Load("no");
 		NoStyle.hover.background = (Texture2D)Resources.Load("no_hov");
 		OkStyle.normal.background = (Texture2D)Resources.Load("ok");
-		// This is the second assignment to the normal state, so the "ok_hov" texture is the one
-		// the Ok button uses.
-		OkStyle.normal.background = (Texture2D)Resources.Load("ok_hov");
+		OkStyle.hover.background = (Texture2D)Resources.Load("ok_hov");
 
 		
 		GripTexture = (Texture2D)Resources.Load("grip");

@@ -146,7 +146,6 @@ public class HealthBar : MonoBehaviour {
        	if(Is_Focus_Happened_Once)
 			LifeBar();
 			
-		LifeBar();
 		if(MiniMap.IS_PICK_PATIENT){
 			
 			if(!IS_Cylinder_Time_Set){
@@ -204,7 +203,7 @@ public class HealthBar : MonoBehaviour {
         else if (oxygin_bar_timeLeft <= max_life_bar_time * 10 /100 && oxygin_bar_timeLeft > max_oxygin_bar_timer * 3 / 100){
             GUI.DrawTexture(oxygen_cylender_Rect, oxygin_bar_10);
         }
-        else if (oxygin_bar_timeLeft <= max_oxygin_bar_timer * 3 /100 && oxygin_bar_timeLeft > 0){
+        else if (oxygin_bar_timeLeft <= max_oxygin_bar_timer * 3 /100 && oxygin_bar_timeLeft >= 0){
             GUI.DrawTexture(oxygen_cylender_Rect, oxygin_bar_0);
         }
 		

@@ -251,8 +251,6 @@ public virtual void OnGUI() {
 				float posX1 = hostPosX - iconHalfSize;
 				float posY1 = ((hostPosY*-1) - iconHalfSize) + mapHeight;
 				
-				GUI.Box(new Rect(posX1,posY1,iconSize,iconSize),string.Empty,hospitalIcon);
-				
 				//making hopital icon a flasing point
 				if(flash_counter<40){
 					flash_counter++;
@@ -412,8 +410,8 @@ public virtual float GetMapPos(System.Object pos, System.Object mapSize, System.
 
 	
 	public virtual void UpdateMoneyEarned() {
-		// The current score_counter total is added to the stored earnings.
-		PlayerPrefs.SetInt("EarnedMoney", PlayerPrefs.GetInt("EarnedMoney", 0) + PlayerCar_Script.score_counter);
+		// The 100 awarded for this patient is added to the stored earnings.
+		PlayerPrefs.SetInt("EarnedMoney", PlayerPrefs.GetInt("EarnedMoney", 0) + 100);
 	}
 	
 }

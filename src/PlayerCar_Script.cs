@@ -124,6 +124,8 @@ public class PlayerCar_Script : MonoBehaviour
     private float smooth = 0.5f;
     private float sensV = 6;
     private Vector3 zeroAc;
+    // Whole second until which a tilt-mode touch holds the brake; kept from frame to frame.
+    private int it;
     public int rand;
     public Transform[] AI_Vehicles;
     public int forward_dist = 500;
@@ -294,9 +296,6 @@ public class PlayerCar_Script : MonoBehaviour
             GetAxisV = Mathf.Clamp(curAc.x * sensV, -6f, 6f);
             FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * simplevaue;
             FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * simplevaue;
-            // it is reset to 0 each frame, so the reverse block below runs for any touch that did
-            // not begin in this same frame.
-            var it = 0;
             foreach (Touch touch in Input.touches)
             {
                 IS_Tap_true = true;
@@ -304,8 +303,7 @@ public class PlayerCar_Script : MonoBehaviour
                 {
                     FrontLeftWheel.brakeTorque = getBrakeValue();
                     FrontRightWheel.brakeTorque = getBrakeValue();
-                    // Holds the brake for the frame the touch begins; it is compared against
-                    // Time.time in the same loop iteration.
+                    // Holds the brake for 2 to 3 seconds of the touch; a touch held longer reverses.
                     it = (int)(Time.time + 3);
                 }
                 if (touch.phase == TouchPhase.Ended)
@@ -430,7 +428,7 @@ public class PlayerCar_Script : MonoBehaviour
 
     public virtual int getHighestScore()
     {
-        return PlayerPrefs.GetInt("EarnedMoney", 0);
+        return PlayerPrefs.GetInt("HighestScore", 0);
     }
 
     public virtual void OnCollisionEnter(Collision col)

@@ -81,7 +81,9 @@ public class DrivingTests
             play.Do("touch 1 640 300");
             Assert.Equal(40, Play.FrontLeft.brakeTorque);
             Assert.False(Play.Shows("tap_to_play"));
-            play.Do("wait 0.02");
+            play.Do("wait 2");
+            Assert.Equal(40, Play.FrontLeft.brakeTorque);
+            play.Do("wait 1");
             Assert.Equal(0, Play.FrontLeft.brakeTorque);
             Assert.Equal(-200 / 4.31f * 0.6f, Play.FrontLeft.motorTorque, 2);
         }
@@ -139,6 +141,7 @@ public class DrivingTests
             Assert.Equal(40, shown);
             play.PickUp();
             Assert.False(Play.Shows("patient_icon"));
+            play.Do("wait 0.42");
             Assert.True(Play.Shows("hospital_icon"));
             Assert.Equal(3, GUI.drawn.Count(d => d.texture == "cylinder_icon"));
         }
@@ -194,7 +197,7 @@ public class DrivingTests
             Assert.False(Play.Shows("oxygen_cylinder-dialog"));
             play.Do("goto Hospital", "click 1100 680");
             Assert.Equal(2, PlayerPrefs.GetInt("Maximum_Lives_Saved"));
-            Assert.Equal(300, PlayerPrefs.GetInt("EarnedMoney"));
+            Assert.Equal(200, PlayerPrefs.GetInt("EarnedMoney"));
         }
     }
 
@@ -204,6 +207,7 @@ public class DrivingTests
         using (var play = new Play().Drive())
         {
             Assert.Equal(0.28f * 1280, Play.Drawn("red-bar").rect.width, 1);
+            Assert.Single(GUI.drawn, d => d.texture == "green-bar");
             float width = Play.Drawn("green-bar").rect.width;
             play.Do("wait 10");
             Assert.Equal(width - 10 * 0.28f * 1280 / 180, Play.Drawn("green-bar").rect.width, 0);

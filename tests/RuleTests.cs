@@ -10,9 +10,9 @@ public class RuleTests
     [Fact]
     public void OxygenPictureStepsDownByBandsAndTheCarCrashesAtZero()
     {
-        // The picture for each whole second left, from 30 down to 1.
+        // The picture for each whole second left, from 30 down to 0.
         string[] bands = { "100", "100", "95", "90", "90", "90", "90", "90", "75", "75", "75", "75", "60", "60", "60",
-                           "50", "50", "50", "40", "40", "40", "30", "30", "30", "20", "20", "20", "20", "10", "10" };
+                           "50", "50", "50", "40", "40", "40", "30", "30", "30", "20", "20", "20", "20", "10", "10", "0" };
         using (var play = new Play().Drive().PickUp())
         {
             var seen = new Dictionary<int, string>();
@@ -26,7 +26,7 @@ public class RuleTests
                     seen[left] = bar.texture;
             }
             Assert.Equal(0, left);
-            Assert.Equal(Enumerable.Range(1, 29), seen.Keys.Where(k => k < 30).OrderBy(k => k));
+            Assert.Equal(Enumerable.Range(0, 30), seen.Keys.Where(k => k < 30).OrderBy(k => k));
             foreach (var second in seen)
                 Assert.Equal("oxygen_bar_" + bands[30 - second.Key], second.Value);
         }
