@@ -40,7 +40,7 @@ public class CameraSoundScript : MonoBehaviour {
         }       
         
 
-        if( !(MiniMap.patient_foucus_time <= Time.time) ){
+        if( MiniMap.patient_foucus_time > Time.time ){
 
             // Is_Play_Siron works as a one-shot latch: the siren and radio fire once, and the
             // looping clip starts only when the flag comes back false.

@@ -101,7 +101,7 @@ public virtual void loadIncidentPlace() {
 		
 		for (int x = 0;x<8;x++) {
 			if(rand == x){
-				mIncident_Location = (Transform)Incidents[x];
+				mIncident_Location = Incidents[x];
 				mIncident_Location.gameObject.SetActive(true);
 				
 				patient = mIncident_Location.transform.FindChild("selector_"+(x+1)).transform;
@@ -133,7 +133,7 @@ public virtual void loadIncidentPlace() {
 		/*
 		 * disbles smooth follow
 		 */
-		((SmoothFollow)((Component)mCamera.transform).GetComponent(typeof(SmoothFollow))).enabled = false;
+		mCamera.GetComponent<SmoothFollow>().enabled = false;
 		
 		GameObject.Find("Main Camera").transform.parent = null;
 		mCamera.transform.position = patient.position;
@@ -165,7 +165,7 @@ public virtual void loadIncidentPlace() {
 public virtual void Update() {
 
 	
-		if((Time.time<patient_foucus_time)){
+		if(Time.time<patient_foucus_time){
 			
 			mCamera.transform.LookAt(patient);
 			mCamera.transform.Translate(Vector3.right * Time.deltaTime * 2);
@@ -176,7 +176,7 @@ public virtual void Update() {
 			if(Enable_SmoothFollow){
 
 				GameObject.Find("Main Camera").transform.parent = this.transform;
-				((SmoothFollow)((Component)mCamera.transform).GetComponent(typeof(SmoothFollow))).enabled = true;
+				mCamera.GetComponent<SmoothFollow>().enabled = true;
 				Enable_SmoothFollow = false;
 			}
 		}
@@ -220,7 +220,7 @@ public virtual void OnGUI() {
 		if(distance < 20){
 			
 			
-			if((Transform)mIncident_Location.FindChild("patient") != null){
+			if(mIncident_Location.FindChild("patient") != null){
 				mIncident_Location.FindChild("patient").gameObject.SetActive(false);
 				
 			}
@@ -265,11 +265,11 @@ public virtual void OnGUI() {
 			}else {//player touch it
 				// This triggers only while the patient object is inactive. Reactivating it here
 				// stops the dialog from re-triggering on later frames inside the hospital radius.
-				if((Transform)mIncident_Location.FindChild("patient") != null){
-					if(!((Transform)mIncident_Location.FindChild("patient")).gameObject.active){
+				if(mIncident_Location.FindChild("patient") != null){
+					if(!mIncident_Location.FindChild("patient").gameObject.active){
 						IS_HOSPITAL_REACH = true;
 						print("hospital reached");
-						((Transform)mIncident_Location.FindChild("patient")).gameObject.SetActive(true);
+						mIncident_Location.FindChild("patient").gameObject.SetActive(true);
 					}
 				}
 				//if player passed his touch tunning then OFF dialog and
@@ -314,12 +314,9 @@ public virtual void OnGUI() {
 		
 		//actual player position on small map
 		Rect t= new Rect(posX,posY,iconSize,iconSize);
-		Vector2 v;
-		v= new Vector2();
-		v=t.center;
 		// The player icon is rotated to match the car's heading. The matrix is reset afterwards so
 		// that the later icons and dialogs are drawn unrotated.
-		GUIUtility.RotateAroundPivot(this.transform.localEulerAngles.y,v);
+		GUIUtility.RotateAroundPivot(this.transform.localEulerAngles.y,t.center);
 		GUI.Box(t,string.Empty,playerIcon);
 		GUI.matrix= Matrix4x4.identity;
 		GUI.EndGroup();
@@ -334,7 +331,7 @@ public virtual void OnGUI() {
 	}
 
 public virtual bool showHospitalReachedDialog() {
-		GUI.DrawTexture(new Rect((float)0,(float)0,Screen.width,Screen.height), HospitalReachDialogTexture);
+		GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height), HospitalReachDialogTexture);
 		if (GUI.Button(new Rect(Screen.width*0.74f, (Screen.height*0.85f), (Screen.width*0.25f)
 		    , (Screen.height*0.15f)), string.Empty, mNextPatient)) {
 			IS_HOSPITAL_REACH = false;
@@ -343,9 +340,9 @@ public virtual bool showHospitalReachedDialog() {
 		// The game stays paused while the dialog is open and resumes on the frame the button is
 		// pressed.
 		if(IS_HOSPITAL_REACH)
-			Time.timeScale = (float)0;
+			Time.timeScale = 0;
 		else
-			Time.timeScale = (float)1;
+			Time.timeScale = 1;
 		return false;
 	}
 
@@ -359,7 +356,7 @@ public virtual bool showOxyginCylinderDialog() {
 				    , (Screen.height*0.1f)), string.Empty, mOkStyle)) {
 					// Pressing OK resumes the game. Every frame the dialog stays open, time is
 					// paused again.
-					Time.timeScale = (float)1;
+					Time.timeScale = 1;
 					oxygin_cylinder_flag = false;
 				}else {
 					Time.timeScale = 0;
@@ -392,11 +389,10 @@ public virtual void showOxyginCylinderOnMap() {
 		}
 	}
 
-public virtual float GetMapPos(System.Object pos, System.Object mapSize, System.Object sceneSize) {
+public virtual float GetMapPos(float pos, float mapSize, float sceneSize) {
 		
-		// This maps a scene coordinate to map pixels. For example, 250 × 200 / 500 = 100. The
-		// arguments go through string formatting and back to float.
-		return float.Parse(pos + string.Empty) * float.Parse(mapSize + string.Empty) / float.Parse(sceneSize + string.Empty);
+		// This maps a scene coordinate to map pixels. For example, 250 × 200 / 500 = 100.
+		return pos * mapSize / sceneSize;
 	}
 	
 	public virtual void UpdatetLivesSaved() {

@@ -285,7 +285,7 @@ public class PlayerCar_Script : MonoBehaviour
         }
         // Tilt driving runs only once any patient-focus hold has ended; during the hold control
         // falls to the other branch, which applies a holding brake.
-        if (MainMenu.Race_Mode.Equals("Tilt") && !(MiniMap.patient_foucus_time >= Time.time))
+        if (MainMenu.Race_Mode.Equals("Tilt") && MiniMap.patient_foucus_time < Time.time)
         {
             simplevaue = getSpeedValue();
             // Tilt is read relative to the calibration taken in ResetAxes and eased toward the new
@@ -311,7 +311,7 @@ public class PlayerCar_Script : MonoBehaviour
                     FrontLeftWheel.brakeTorque = 0;
                     FrontRightWheel.brakeTorque = 0;
                 }
-                if (!(it >= Time.time))
+                if (it < Time.time)
                 {
                     FrontLeftWheel.brakeTorque = 0;
                     FrontRightWheel.brakeTorque = 0;
@@ -336,7 +336,7 @@ public class PlayerCar_Script : MonoBehaviour
             FrontRightWheel.steerAngle = 20 * xAxis;
             // While the patient-focus time is still in the future, a fixed brake of 100 overrides
             // the button brake set just above.
-            if (!(Time.time >= MiniMap.patient_foucus_time))
+            if (Time.time < MiniMap.patient_foucus_time)
             {
                 FrontLeftWheel.brakeTorque = 100;
                 FrontRightWheel.brakeTorque = 100;
@@ -386,7 +386,7 @@ public class PlayerCar_Script : MonoBehaviour
     {
         // A new AI vehicle appears only after the spawn time has passed and while there is no
         // steering input, then waits 10 seconds before the next.
-        if (!(ai_spon_time >= Time.time) && xAxis == 0)
+        if (ai_spon_time < Time.time && xAxis == 0)
         {
             // Range with ints excludes the upper bound, so indices 0 to 4 are used and AI_Vehicles
             // needs at least five entries.
@@ -421,9 +421,9 @@ public class PlayerCar_Script : MonoBehaviour
         GameObject.Find("hospital_selector").transform.Rotate(Vector3.up * Time.deltaTime * 20);
     }
 
-    public virtual void UpdatetHightestScore(object highest_score)
+    public virtual void UpdatetHightestScore(int highest_score)
     {
-        PlayerPrefs.SetInt("HighestScore", (int)highest_score);
+        PlayerPrefs.SetInt("HighestScore", highest_score);
     }
 
     public virtual int getHighestScore()
@@ -470,7 +470,7 @@ public class PlayerCar_Script : MonoBehaviour
                 showLevelCompletedDialog();
             // The sound toggle stays available during a patient-focus hold but not in the pause,
             // crash or complete dialogs alone.
-            if (!(MiniMap.patient_foucus_time <= Time.time))
+            if (MiniMap.patient_foucus_time > Time.time)
             {
                 IS_Sound_On = GUI.Toggle(SoundRect, IS_Sound_On, string.Empty, mSoundStyle);
                 if (IS_Sound_On)
@@ -781,7 +781,7 @@ public class PlayerCar_Script : MonoBehaviour
     public virtual TouchTracker BeginTracking(Touch touch)
     {
         // The tracker gets this component so it can act on the car while the finger is held.
-        TouchTracker tracker = new TouchTracker(touch, (PlayerCar_Script)transform.GetComponent(typeof(PlayerCar_Script)));
+        TouchTracker tracker = new TouchTracker(touch, this);
         trackers.Add(tracker);
         trackerLookup[touch.fingerId] = tracker;
         return tracker;

@@ -37,13 +37,9 @@ public class SmoothFollow : UnityEngine.MonoBehaviour
         // rotation has only yaw, so the offset stays horizontal.
         transform.position = target.position;
         transform.position = transform.position - (currentRotation * UnityEngine.Vector3.forward * distance);
-        UnityEngine.Vector3 pos;
-        UnityEngine.Vector3 vec3;
-
         // transform.position gives back a copy, so y is changed on a local and the whole vector is
         // written back.
-        vec3 = transform.position;
-        pos = vec3;
+        UnityEngine.Vector3 pos = transform.position;
         pos.y = currentHeight;
         transform.position = pos;
         // Aim last, so the pitch comes from the final position.
@@ -102,8 +98,6 @@ public class TouchTracker
 
     public virtual void Begin(UnityEngine.Touch touch)
     {
-        var isPoint = true;
-
         // Touch y counts up from the bottom but the button rects count down from the top. With a
         // screen height of 800, a touch at y 100 becomes 700.
         var pos = new UnityEngine.Vector2(touch.position.x, UnityEngine.Screen.height - touch.position.y);
@@ -112,12 +106,12 @@ public class TouchTracker
             player.ForwardButtonPressed = true;
 
             // isParkingGear true selects forward drive and false selects reverse.
-            if (PlayerCar_Script.isParkingGear == isPoint && player.ForwardButtonPressed == isPoint)
+            if (PlayerCar_Script.isParkingGear && player.ForwardButtonPressed)
             {
                 moveForward = true;
 
             }
-            else if (PlayerCar_Script.isParkingGear == false && player.ForwardButtonPressed == isPoint)
+            else if (PlayerCar_Script.isParkingGear == false && player.ForwardButtonPressed)
             {
                 moveBackward = true;
             }
@@ -149,7 +143,6 @@ public class TouchTracker
 
     public virtual void Update(UnityEngine.Touch touch)
     {
-        var isPoint = true;
         this.touch = touch;
         var pos = new UnityEngine.Vector2(touch.position.x, UnityEngine.Screen.height - touch.position.y);
 
@@ -160,7 +153,7 @@ public class TouchTracker
         // backward here, and the block below then applies reverse speed in the same call.
         if (moveForward)
         {
-            if (PlayerCar_Script.isParkingGear == isPoint)
+            if (PlayerCar_Script.isParkingGear)
             {
 
                 PlayerCar_Script.simplevaue = getSpeedValue();
@@ -195,7 +188,7 @@ public class TouchTracker
 
 
 
-        if (brake == isPoint)
+        if (brake)
         {
             PlayerCar_Script.brakevaue = getBrakeValue();
         }
@@ -227,11 +220,8 @@ public class TouchTracker
             brake = false;
             PlayerCar_Script.BrakeButtonPressed = false;
             PlayerCar_Script.brakevaue = 0;
-            PlayerCar_Script.brakevaue = 0;
 
         }
-        var dist = touch.position - firstTouch.position;
-        dist /= totalTime;
 
 
     }
@@ -296,7 +286,6 @@ public class WheelAlignment_Script : UnityEngine.MonoBehaviour
     void Update()
     {
         UnityEngine.RaycastHit hit;
-        hit = new UnityEngine.RaycastHit();
         // Find collider world position and rotation
 
         UnityEngine.Vector3 ColliderCenterPoint = CorrespondingCollider.transform.TransformPoint(CorrespondingCollider.center);
@@ -319,7 +308,6 @@ public class WheelAlignment_Script : UnityEngine.MonoBehaviour
         RotationValue += CorrespondingCollider.rpm * 6 * UnityEngine.Time.deltaTime;
 
         UnityEngine.WheelHit CorrespondingGroundHit;
-        CorrespondingGroundHit = new UnityEngine.WheelHit();
         CorrespondingCollider.GetGroundHit(out CorrespondingGroundHit);
 
         // A new slip object is spawned every frame while the sideways slip stays above 2.
