@@ -15,6 +15,4 @@ public class ChartBoost : UnityEngine.MonoBehaviour
         if (UnityEngine.Input.GetKeyUp(UnityEngine.KeyCode.Escape))
             Chartboost.CBBinding.showInterstitial("Default");
     }
-
-    public virtual void Main() { }
 }

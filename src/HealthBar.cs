@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using System;
-using Boo.Lang;
 
 /// <summary>
 /// Draws the life bar and oxygen cylinder HUD and sets PlayerCar_Script.IsCrashed when either runs

@@ -13,6 +13,4 @@ public class HeyZap : UnityEngine.MonoBehaviour
     void Update()
     {
     }
-
-    public virtual void Main() { }
 }

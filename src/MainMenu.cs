@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using System;
-using Boo.Lang;
 
 /// <summary>
 /// Main menu: background, cash, sound toggle, menu buttons, and the help, control mode, high score

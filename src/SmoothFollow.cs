@@ -45,8 +45,6 @@ public class SmoothFollow : UnityEngine.MonoBehaviour
         // Aim last, so the pitch comes from the final position.
         transform.LookAt(target);
     }
-
-    public virtual void Main() { }
 }
 
 [System.Serializable]
@@ -251,7 +249,7 @@ public class TouchTracker
     {
 
         int count = UnityEngine.PlayerPrefs.GetInt("Purchase_Ferarri_Speed_Count", 0);
-        Boo.Lang.Builtins.print("speed count : " + count);
+        UnityEngine.MonoBehaviour.print("speed count : " + count);
         float speedValue = 1;
         if (count == 0)
             speedValue += 0;
@@ -319,6 +317,4 @@ public class WheelAlignment_Script : UnityEngine.MonoBehaviour
             }
         }
     }
-
-    public virtual void Main() { }
 }

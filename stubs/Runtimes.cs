@@ -1,4 +1,4 @@
-// Stand-ins for the script runtimes the scripts call: UnityScript's Array and Boo's print.
+// Stand-in for the script runtime the scripts call: UnityScript's Array.
 using System.Collections.Generic;
 
 namespace UnityScript.Lang
@@ -9,13 +9,5 @@ namespace UnityScript.Lang
         public Array(params object[] items) { this.items = new List<object>(items); }
         public int Count { get { return items.Count; } }
         public object this[int index] { get { return items[index]; } }
-    }
-}
-
-namespace Boo.Lang
-{
-    public static class Builtins
-    {
-        public static void print(object message) { System.Console.Error.WriteLine(message); }
     }
 }
