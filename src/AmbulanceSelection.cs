@@ -380,7 +380,7 @@ public class AmbulanceSelection  : MonoBehaviour {
 		// price.
 		calculateGripBarValue();
 		calculateSpeedBarValue();
-		calculateAcceelrationBarValue();
+		calculateAccelerationBarValue();
 		calculateBrakeBarValue();
 	}
 	
@@ -494,7 +494,7 @@ public class AmbulanceSelection  : MonoBehaviour {
 		 GUI.Label(SpeedPurchaseAmountRect,"$"+purchase_amount,this.CurrentFundsStyle);
 	}
 	
-    public virtual void calculateAcceelrationBarValue()
+    public virtual void calculateAccelerationBarValue()
     {
 		GUI.DrawTexture(AccelTitleBGRect, AmublanceAttributeBGTexture);
 		GUI.Label(AccelTitleRect,"ACCEL",mTextFontStyle);

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CameraSoundScript : MonoBehaviour {
 
-    private AudioClip police_siron, police_radio3, ambulance_siron_1, ambulance_siron_2;
+    private AudioClip police_siron, police_radio2, ambulance_siron_1, ambulance_siron_2;
     public AudioClip[] mSiron;
 
     private bool Is_Play_Siron = true;
@@ -15,7 +15,7 @@ public class CameraSoundScript : MonoBehaviour {
 	void Start () {
 	
 		police_siron = (AudioClip)Resources.Load ("police_siron");
-        police_radio3 = (AudioClip)Resources.Load("police_radio2");
+        police_radio2 = (AudioClip)Resources.Load("police_radio2");
 
         audio.loop = true;
         audio.volume = 1;
@@ -40,7 +40,7 @@ public class CameraSoundScript : MonoBehaviour {
         }       
         
 
-        if( MiniMap.patient_foucus_time > Time.time ){
+        if( MiniMap.patient_focus_time > Time.time ){
 
             // Is_Play_Siron works as a one-shot latch: the siren and radio fire once, and the
             // looping clip starts only when the flag comes back false.
@@ -50,7 +50,7 @@ public class CameraSoundScript : MonoBehaviour {
                 // PlayOneShot clips ignore audio.clip and audio.loop, so these two play once each
                 // and overlap.
                 audio.PlayOneShot(police_siron, 1);
-                audio.PlayOneShot(police_radio3, 1);
+                audio.PlayOneShot(police_radio2, 1);
 
                 Is_Play_Siron = false;
             }

@@ -137,7 +137,7 @@ public class HealthBar : MonoBehaviour {
 	public virtual void  OnGUI (){
 		
 		// The life timer starts once, on the first GUI pass after the patient focus time.
-		if(Time.time > MiniMap.patient_foucus_time && !Is_Focus_Happened_Once)
+		if(Time.time > MiniMap.patient_focus_time && !Is_Focus_Happened_Once)
 		{
 			adjustLifeBarTimer();
              Is_Focus_Happened_Once = true;

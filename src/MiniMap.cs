@@ -45,7 +45,7 @@ public partial class MiniMap : MonoBehaviour {
 	
 	
 	[System.NonSerialized]
-	public static float patient_foucus_time;
+	public static float patient_focus_time;
 	int flash_counter = 0;
 	bool Enable_SmoothFollow=false;
 	
@@ -124,7 +124,7 @@ public virtual void loadIncidentPlace() {
 		}else {
 			PlayerCar_Script.score_counter = PlayerCar_Script.score_counter+100;
 			PlayerCar_Script.lives_saved_counter++;
-			UpdatetLivesSaved();
+			UpdateLivesSaved();
 			UpdateMoneyEarned();
 		
 		}
@@ -152,7 +152,7 @@ public virtual void loadIncidentPlace() {
 		mCamera.transform.position = cameraPosition;
 		// The camera looks at the patient for 8 seconds. After that, Update gives the camera back
 		// to SmoothFollow.
-		patient_foucus_time= Time.time+8;
+		patient_focus_time= Time.time+8;
 		
 	}
 	
@@ -165,7 +165,7 @@ public virtual void loadIncidentPlace() {
 public virtual void Update() {
 
 	
-		if(Time.time<patient_foucus_time){
+		if(Time.time<patient_focus_time){
 			
 			mCamera.transform.LookAt(patient);
 			mCamera.transform.Translate(Vector3.right * Time.deltaTime * 2);
@@ -395,7 +395,7 @@ public virtual float GetMapPos(float pos, float mapSize, float sceneSize) {
 		return pos * mapSize / sceneSize;
 	}
 	
-	public virtual void UpdatetLivesSaved() {
+	public virtual void UpdateLivesSaved() {
 		// The best count is kept across sessions and is only ever raised.
 		if (PlayerCar_Script.lives_saved_counter > PlayerPrefs.GetInt("Maximum_Lives_Saved", 0))
 		{

@@ -105,9 +105,9 @@ public class PlayerCar_Script : MonoBehaviour
     public Texture BrakeButtonNormalText;
     public Texture BrakeButtonActiveText;
     [NonSerialized]
-    public static float simplevaue;
+    public static float speed_value;
     [NonSerialized]
-    public static float brakevaue;
+    public static float brake_value;
     private int light_index;
     public Font mFont;
     public Font mScoreFont;
@@ -117,7 +117,7 @@ public class PlayerCar_Script : MonoBehaviour
     public Texture SoundOnTexture;
     public Texture SoundOffTexture;
     public GUIStyle mSoundStyle;
-    private float ai_spon_time;
+    private float ai_spawn_time;
     private float GetAxisH;
     private float GetAxisV;
     private Vector3 curAc;
@@ -125,7 +125,7 @@ public class PlayerCar_Script : MonoBehaviour
     private float sensV = 6;
     private Vector3 zeroAc;
     // Whole second until which a tilt-mode touch holds the brake; kept from frame to frame.
-    private int it;
+    private int brake_hold_time;
     public int rand;
     public Transform[] AI_Vehicles;
     public int forward_dist = 500;
@@ -236,7 +236,7 @@ public class PlayerCar_Script : MonoBehaviour
         // Setting the centre of mass to local height 0 keeps the car from tipping in turns.
         rigidbody.centerOfMass = new Vector3(rigidbody.centerOfMass.x, 0, rigidbody.centerOfMass.z);
         // The first AI vehicle can appear no sooner than 5 seconds after start.
-        ai_spon_time = Time.time + 5;
+        ai_spawn_time = Time.time + 5;
         // Tilt mode calibrates on the device's pose at load, so holding it at that angle means
         // straight ahead.
         if (MainMenu.Race_Mode.Equals("Tilt"))
@@ -285,17 +285,17 @@ public class PlayerCar_Script : MonoBehaviour
         }
         // Tilt driving runs only once any patient-focus hold has ended; during the hold control
         // falls to the other branch, which applies a holding brake.
-        if (MainMenu.Race_Mode.Equals("Tilt") && MiniMap.patient_foucus_time < Time.time)
+        if (MainMenu.Race_Mode.Equals("Tilt") && MiniMap.patient_focus_time < Time.time)
         {
-            simplevaue = getSpeedValue();
+            speed_value = getSpeedValue();
             // Tilt is read relative to the calibration taken in ResetAxes and eased toward the new
             // reading; with smooth 0.5, each frame moves deltaTime/0.5 of the way.
             curAc = Vector3.Lerp(curAc, Input.acceleration - zeroAc, Time.deltaTime / smooth);
             // Sideways tilt is amplified by sensV and clamped to ±6, so steering below stays
             // within ±48 degrees.
             GetAxisV = Mathf.Clamp(curAc.x * sensV, -6f, 6f);
-            FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * simplevaue;
-            FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * simplevaue;
+            FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * speed_value;
+            FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * speed_value;
             foreach (Touch touch in Input.touches)
             {
                 IS_Tap_true = true;
@@ -304,21 +304,21 @@ public class PlayerCar_Script : MonoBehaviour
                     FrontLeftWheel.brakeTorque = getBrakeValue();
                     FrontRightWheel.brakeTorque = getBrakeValue();
                     // Holds the brake for 2 to 3 seconds of the touch; a touch held longer reverses.
-                    it = (int)(Time.time + 3);
+                    brake_hold_time = (int)(Time.time + 3);
                 }
                 if (touch.phase == TouchPhase.Ended)
                 {
                     FrontLeftWheel.brakeTorque = 0;
                     FrontRightWheel.brakeTorque = 0;
                 }
-                if (it < Time.time)
+                if (brake_hold_time < Time.time)
                 {
                     FrontLeftWheel.brakeTorque = 0;
                     FrontRightWheel.brakeTorque = 0;
                     // Negative torque drives the car backwards with the same magnitude as forward
                     // drive.
-                    FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * -simplevaue;
-                    FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * -simplevaue;
+                    FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * -speed_value;
+                    FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * -speed_value;
                 }
             }
             FrontLeftWheel.steerAngle = 8 * GetAxisV;
@@ -326,17 +326,17 @@ public class PlayerCar_Script : MonoBehaviour
         }
         else
         {
-            FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * simplevaue;
-            FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * simplevaue;
-            FrontLeftWheel.brakeTorque = brakevaue;
-            FrontRightWheel.brakeTorque = brakevaue;
+            FrontLeftWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * speed_value;
+            FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * speed_value;
+            FrontLeftWheel.brakeTorque = brake_value;
+            FrontRightWheel.brakeTorque = brake_value;
             // Button steering reads xAxis, which is a static set outside this method; 20 degrees
             // per unit.
             FrontLeftWheel.steerAngle = 20 * xAxis;
             FrontRightWheel.steerAngle = 20 * xAxis;
             // While the patient-focus time is still in the future, a fixed brake of 100 overrides
             // the button brake set just above.
-            if (Time.time < MiniMap.patient_foucus_time)
+            if (Time.time < MiniMap.patient_focus_time)
             {
                 FrontLeftWheel.brakeTorque = 100;
                 FrontRightWheel.brakeTorque = 100;
@@ -386,13 +386,13 @@ public class PlayerCar_Script : MonoBehaviour
     {
         // A new AI vehicle appears only after the spawn time has passed and while there is no
         // steering input, then waits 10 seconds before the next.
-        if (ai_spon_time < Time.time && xAxis == 0)
+        if (ai_spawn_time < Time.time && xAxis == 0)
         {
             // Range with ints excludes the upper bound, so indices 0 to 4 are used and AI_Vehicles
             // needs at least five entries.
             rand = UnityEngine.Random.Range(0, 5);
             Instantiate(AI_Vehicles[rand], transform.position + transform.forward * 200, Quaternion.identity);
-            ai_spon_time = Time.time + 10;
+            ai_spawn_time = Time.time + 10;
         }
     }
 
@@ -421,7 +421,7 @@ public class PlayerCar_Script : MonoBehaviour
         GameObject.Find("hospital_selector").transform.Rotate(Vector3.up * Time.deltaTime * 20);
     }
 
-    public virtual void UpdatetHightestScore(int highest_score)
+    public virtual void UpdateHighestScore(int highest_score)
     {
         PlayerPrefs.SetInt("HighestScore", highest_score);
     }
@@ -449,7 +449,7 @@ public class PlayerCar_Script : MonoBehaviour
     {
         // Any dialog state or patient-focus hold or hospital arrival disables touch steering and
         // hides the driving controls.
-        if (IsCrashed || IsPaused || IS_Level_Completed || MiniMap.patient_foucus_time > Time.time || MiniMap.IS_HOSPITAL_REACH)
+        if (IsCrashed || IsPaused || IS_Level_Completed || MiniMap.patient_focus_time > Time.time || MiniMap.IS_HOSPITAL_REACH)
         {
             transform.GetComponent<tuchsteering>().enabled = false;
             if (IsPaused)
@@ -470,7 +470,7 @@ public class PlayerCar_Script : MonoBehaviour
                 showLevelCompletedDialog();
             // The sound toggle stays available during a patient-focus hold but not in the pause,
             // crash or complete dialogs alone.
-            if (MiniMap.patient_foucus_time > Time.time)
+            if (MiniMap.patient_focus_time > Time.time)
             {
                 IS_Sound_On = GUI.Toggle(SoundRect, IS_Sound_On, string.Empty, mSoundStyle);
                 if (IS_Sound_On)
@@ -694,16 +694,16 @@ public class PlayerCar_Script : MonoBehaviour
     /// </summary>
     public virtual int getGripValue()
     {
-        int price = PlayerPrefs.GetInt("Purchase_Ferarri_Grip_Count", 0);
-        print("grip  count : " + price);
+        int count = PlayerPrefs.GetInt("Purchase_Ferarri_Grip_Count", 0);
+        print("grip  count : " + count);
         float gripValue = 100f;
-        if (price == 0)
+        if (count == 0)
             gripValue = gripValue + 0;
-        else if (price == 1)
+        else if (count == 1)
             gripValue = gripValue + grip_change_factor;
-        else if (price == 2)
+        else if (count == 2)
             gripValue = gripValue + 2 * grip_change_factor;
-        else if (price == 3)
+        else if (count == 3)
             gripValue = gripValue + 3 * grip_change_factor;
         else
             gripValue = gripValue + 5 * grip_change_factor;
@@ -716,18 +716,18 @@ public class PlayerCar_Script : MonoBehaviour
     /// </summary>
     public virtual float getSpeedValue()
     {
-        int price = PlayerPrefs.GetInt("Purchase_Ferarri_Speed_Count", 0);
-        print("speed count : " + price);
+        int count = PlayerPrefs.GetInt("Purchase_Ferarri_Speed_Count", 0);
+        print("speed count : " + count);
         float speedValue = 0.6f;
-        if (price == 0)
+        if (count == 0)
             speedValue = speedValue + 0;
-        else if (price == 1)
+        else if (count == 1)
             speedValue = speedValue + speed_change_factor;
-        else if (price == 2)
+        else if (count == 2)
             speedValue = speedValue + 2 * speed_change_factor;
-        else if (price == 3)
+        else if (count == 3)
             speedValue = speedValue + 3 * speed_change_factor;
-        else if (price == 4)
+        else if (count == 4)
             speedValue = speedValue + 4 * speed_change_factor;
         else
             speedValue = speedValue + 5 * speed_change_factor;
@@ -740,17 +740,17 @@ public class PlayerCar_Script : MonoBehaviour
     /// </summary>
     public virtual int getAccelerationValue()
     {
-        int price = PlayerPrefs.GetInt("Purchase_Ferrari_Acceleration_Count", 0);
+        int count = PlayerPrefs.GetInt("Purchase_Ferrari_Acceleration_Count", 0);
         float accelValue = 200f;
-        if (price == 0)
+        if (count == 0)
             accelValue = accelValue + 0;
-        else if (price == 1)
+        else if (count == 1)
             accelValue = accelValue + acceleration_change_factor;
-        else if (price == 2)
+        else if (count == 2)
             accelValue = accelValue + 2 * acceleration_change_factor;
-        else if (price == 3)
+        else if (count == 3)
             accelValue = accelValue + 3 * acceleration_change_factor;
-        else if (price == 4)
+        else if (count == 4)
             accelValue = accelValue + 4 * acceleration_change_factor;
         else
             accelValue = accelValue + 5 * acceleration_change_factor;
@@ -763,15 +763,15 @@ public class PlayerCar_Script : MonoBehaviour
     /// </summary>
     public virtual int getBrakeValue()
     {
-        int price = PlayerPrefs.GetInt("Purchase_Ferrari_Brake_Count", 0);
+        int count = PlayerPrefs.GetInt("Purchase_Ferrari_Brake_Count", 0);
         float brakeValue = 40f;
-        if (price == 0)
+        if (count == 0)
             brakeValue = brakeValue + 0;
-        else if (price == 1)
+        else if (count == 1)
             brakeValue = brakeValue + 1 * brake_change_factor;
-        else if (price == 2)
+        else if (count == 2)
             brakeValue = brakeValue + 2 * brake_change_factor;
-        else if (price == 3)
+        else if (count == 3)
             brakeValue = brakeValue + 3 * brake_change_factor;
         else
             brakeValue = brakeValue + 5 * brake_change_factor;

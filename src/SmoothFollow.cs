@@ -154,7 +154,7 @@ public class TouchTracker
             if (PlayerCar_Script.isParkingGear)
             {
 
-                PlayerCar_Script.simplevaue = getSpeedValue();
+                PlayerCar_Script.speed_value = getSpeedValue();
 
             }
             else
@@ -171,7 +171,7 @@ public class TouchTracker
             if (PlayerCar_Script.isParkingGear == false)
             {
 
-                PlayerCar_Script.simplevaue = -getSpeedValue();
+                PlayerCar_Script.speed_value = -getSpeedValue();
             }
             else
             {
@@ -188,7 +188,7 @@ public class TouchTracker
 
         if (brake)
         {
-            PlayerCar_Script.brakevaue = getBrakeValue();
+            PlayerCar_Script.brake_value = getBrakeValue();
         }
     }
 
@@ -203,21 +203,21 @@ public class TouchTracker
         {
             moveForward = false;
             player.ForwardButtonPressed = false;
-            PlayerCar_Script.simplevaue = 0;
+            PlayerCar_Script.speed_value = 0;
 
         }
         if (moveBackward)
         {
             moveBackward = false;
             player.ForwardButtonPressed = false;
-            PlayerCar_Script.simplevaue = 0;
+            PlayerCar_Script.speed_value = 0;
 
         }
         if (brake == true)
         {
             brake = false;
             PlayerCar_Script.BrakeButtonPressed = false;
-            PlayerCar_Script.brakevaue = 0;
+            PlayerCar_Script.brake_value = 0;
 
         }
 
