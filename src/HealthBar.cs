@@ -196,10 +196,10 @@ public class HealthBar : MonoBehaviour {
         else if (oxygin_bar_timeLeft <= max_oxygin_bar_timer * 30 / 100 && oxygin_bar_timeLeft > max_oxygin_bar_timer * 20 / 100){
             GUI.DrawTexture(oxygen_cylender_Rect, oxygin_bar_30);
         }
-        else if (oxygin_bar_timeLeft <= max_life_bar_time * 20 / 100 && oxygin_bar_timeLeft >= max_oxygin_bar_timer *10 / 100){
+        else if (oxygin_bar_timeLeft <= max_oxygin_bar_timer * 20 / 100 && oxygin_bar_timeLeft >= max_oxygin_bar_timer *10 / 100){
             GUI.DrawTexture(oxygen_cylender_Rect, oxygin_bar_20);
         }
-        else if (oxygin_bar_timeLeft <= max_life_bar_time * 10 /100 && oxygin_bar_timeLeft > max_oxygin_bar_timer * 3 / 100){
+        else if (oxygin_bar_timeLeft <= max_oxygin_bar_timer * 10 /100 && oxygin_bar_timeLeft > max_oxygin_bar_timer * 3 / 100){
             GUI.DrawTexture(oxygen_cylender_Rect, oxygin_bar_10);
         }
         else if (oxygin_bar_timeLeft <= max_oxygin_bar_timer * 3 /100 && oxygin_bar_timeLeft >= 0){

@@ -489,17 +489,5 @@ public class MainMenu : MonoBehaviour {
 				Application.Quit();
 			
 		}
-			
-		
-		if(GUI.Button(YesButtonRect ,"",YesButtonStyle ))
-		{
-			if(IS_Sound_On == true)
-			{
-				audio.PlayOneShot(mAudioClip,1);
-				
-			}
-					
-				Application.Quit();
-		}
 	}
 }
